@@ -36,6 +36,7 @@ public class StartMenu : MonoBehaviour
         {
             if(UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 0)
             {
+                Cam.transform.Translate(Vector3.forward * camSpeed);
             }
         }
     }
