@@ -7,7 +7,7 @@ namespace UnityEngine
     {
         public string tag = "Untagged";
         public readonly Transform transform;
-        internal bool activeSelf = true;
+        public bool activeSelf { get; internal set; } = true;
         internal bool keep;
         internal readonly List<Component> components = new List<Component>();
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    // Play starts the clip again each time it is called, so each call is heard.
     public class AudioSource : Component
     {
         bool playing;
@@ -15,7 +16,8 @@ namespace UnityEngine
 
         public void Play()
         {
-            Host.SetPlaying(this, ref playing, true);
+            playing = true;
+            Host.Report("AudioSource " + gameObject.name + " plays");
         }
 
         public void Stop()
