@@ -154,7 +154,7 @@ public static class Scenes
     }
 
     // 2: the drive. The car starts at the origin heading +z between the borders at -8 and 8;
-    // the StreetManager's Origin is turned half round, so streets run ahead from z = 120.
+    // the StreetManager's Origin is turned half round, so streets run ahead from z = 200.
     static void Drive()
     {
         GameObject canvas = Make("Canvas");
@@ -169,7 +169,7 @@ public static class Scenes
         CarManager car = player.AddComponent<CarManager>();
         car.Speed = 0.5f;
         car.NitroSpeed = 1f;
-        car.DrainSpeed = 0.5f;
+        car.DrainSpeed = 1f;
         car.TurnSpeed = 0.3f;
         car.Friction = 0.03f;
         car.BorderLeft = -8f;
@@ -218,7 +218,7 @@ public static class Scenes
         StreetManager streets = Make("StreetManager").AddComponent<StreetManager>();
         streets.streetLength = 30f;
         streets.AmountOfStreets = 20;
-        GameObject origin = Make("Origin", 0f, 0f, 120f, streets.transform);
+        GameObject origin = Make("Origin", 0f, 0f, 200f, streets.transform);
         origin.transform.rotation = new Quaternion(0f, 1f, 0f, 0f);
         streets.Origin = origin.transform;
 
