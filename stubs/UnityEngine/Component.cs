@@ -32,8 +32,7 @@ namespace UnityEngine
 
     public enum Space
     {
-        World,
-        Self
+        World
     }
 
     // World position and rotation; moving a parent moves its children by the same amount.
@@ -77,10 +76,10 @@ namespace UnityEngine
             position += rotation * translation;
         }
 
+        // Turns about the world axes, the only space the scripts use.
         public void Rotate(Vector3 eulers, Space relativeTo)
         {
-            Quaternion turn = Quaternion.Euler(eulers);
-            rotation = relativeTo == Space.World ? turn * rotation : rotation * turn;
+            rotation = Quaternion.Euler(eulers) * rotation;
         }
     }
 }

@@ -92,12 +92,10 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public readonly Shader shader;
         readonly Dictionary<int, float> floats = new Dictionary<int, float>();
 
         public Material(Shader shader)
         {
-            this.shader = shader;
         }
 
         public void SetFloat(int nameID, float value)

@@ -4,7 +4,6 @@ namespace UnityEngine
 {
     public enum ForceMode
     {
-        Force,
         Acceleration
     }
 
@@ -25,8 +24,8 @@ namespace UnityEngine
             }
         }
 
-        // Only ForceMode.Acceleration is used: the torque, turned by the rotation, adds to the
-        // angular velocity, held within maxAngularVelocity.
+        // As ForceMode.Acceleration: the torque, turned by the rotation, adds to the angular
+        // velocity, held within maxAngularVelocity.
         public void AddRelativeTorque(Vector3 torque, ForceMode mode)
         {
             angularVelocity += transform.rotation * torque * Time.deltaTime;
