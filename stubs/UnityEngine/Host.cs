@@ -21,8 +21,8 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly Dictionary<string, Shader> shaders = new Dictionary<string, Shader>();
         internal static int? requested;
-        static readonly List<KeyValuePair<int, Object>> destroys = new List<KeyValuePair<int, Object>>();
-        static readonly List<KeyValuePair<int, KeyValuePair<MonoBehaviour, string>>> invokes = new List<KeyValuePair<int, KeyValuePair<MonoBehaviour, string>>>();
+        static readonly List<Due> destroys = new List<Due>();
+        static readonly List<Due> invokes = new List<Due>();
         static HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 
@@ -285,38 +285,49 @@ namespace UnityEngine
             return Frame + (int)Math.Ceiling(seconds / Step - 0.001);
         }
 
+        // A call or a destroy that falls due at a frame.
+        class Due
+        {
+            public int frame;
+            public MonoBehaviour behaviour;
+            public string method;
+            public Object target;
+        }
+
+        static List<Due> TakeDue(List<Due> pending)
+        {
+            List<Due> due = pending.FindAll(entry => entry.frame <= Frame);
+            pending.RemoveAll(entry => entry.frame <= Frame);
+            return due;
+        }
+
         internal static void InvokeLater(MonoBehaviour behaviour, string method, float time)
         {
-            var call = new KeyValuePair<MonoBehaviour, string>(behaviour, method);
-            invokes.Add(new KeyValuePair<int, KeyValuePair<MonoBehaviour, string>>(FramesAfter(time), call));
+            invokes.Add(new Due { frame = FramesAfter(time), behaviour = behaviour, method = method });
         }
 
         // A destroyed behaviour's pending Invokes are dropped.
         static void RunInvokes()
         {
-            var due = invokes.FindAll(entry => entry.Key <= Frame);
-            invokes.RemoveAll(entry => entry.Key <= Frame);
-            foreach (KeyValuePair<int, KeyValuePair<MonoBehaviour, string>> entry in due)
+            foreach (Due entry in TakeDue(invokes))
             {
-                if (entry.Value.Key)
+                if (entry.behaviour)
                 {
-                    Call(entry.Value.Key, entry.Value.Value, null);
+                    Call(entry.behaviour, entry.method, null);
                 }
             }
         }
 
         internal static void DestroyLater(Object obj, float t)
         {
-            destroys.Add(new KeyValuePair<int, Object>(FramesAfter(t), obj));
+            destroys.Add(new Due { frame = FramesAfter(t), target = obj });
         }
 
         static void RunDestroys()
         {
-            var due = destroys.FindAll(entry => entry.Key <= Frame);
-            destroys.RemoveAll(entry => entry.Key <= Frame);
-            foreach (KeyValuePair<int, Object> entry in due)
+            foreach (Due entry in TakeDue(destroys))
             {
-                Kill(entry.Value);
+                Kill(entry.target);
             }
         }
 
