@@ -236,6 +236,11 @@ namespace UnityEngine
         static void Contacts()
         {
             List<Collider> colliders = Live<Collider>();
+            var bodies = new Rigidbody[colliders.Count];
+            for (int i = 0; i < colliders.Count; i++)
+            {
+                bodies[i] = colliders[i].gameObject.GetComponentInParent<Rigidbody>();
+            }
             var now = new HashSet<KeyValuePair<Collider, Collider>>();
             for (int i = 0; i < colliders.Count; i++)
             {
@@ -243,9 +248,7 @@ namespace UnityEngine
                 {
                     Collider a = colliders[i];
                     Collider b = colliders[j];
-                    Rigidbody bodyA = a.gameObject.GetComponentInParent<Rigidbody>();
-                    Rigidbody bodyB = b.gameObject.GetComponentInParent<Rigidbody>();
-                    if (bodyA == bodyB || !a.Overlaps(b))
+                    if (bodies[i] == bodies[j] || !a.Overlaps(b))
                     {
                         continue;
                     }
