@@ -22,15 +22,6 @@ public class DriveTests
         return Object.Instantiate(prefab, new Vector3(x, 6f, z), Quaternion.identity);
     }
 
-    static bool Steps(int frames, System.Func<bool> done)
-    {
-        for (int i = 0; i < frames && !done(); i++)
-        {
-            Play.Run(0.02f);
-        }
-        return done();
-    }
-
     [Fact]
     public void CarDrivesSteersScoresAndGetsHarder()
     {
@@ -185,7 +176,7 @@ public class DriveTests
         Play.Run(0.02f);
         CarManager car = Play.Find<CarManager>();
         Place(Play.Find<ObstacleManager>().Fence, 0f, 10f);
-        Assert.True(Steps(50, () => Play.Count("Crash!") == 1));
+        Assert.True(Play.Steps(50, () => Play.Count("Crash!") == 1));
         Rigidbody body = car.GetComponent<Rigidbody>();
         Assert.False(body.isKinematic);
         Assert.True(body.useGravity);
@@ -216,10 +207,10 @@ public class DriveTests
         GameObject score = Place(template.Pickup, 0f, 8f);
         GameObject fuel = Place(template.Fuel, 0f, 20f);
         Text text = GameObject.FindGameObjectWithTag("PickupText").GetComponent<Text>();
-        Assert.True(Steps(50, () => !score));
+        Assert.True(Play.Steps(50, () => !score));
         Assert.Equal("Score Increased!", text.text);
         Assert.InRange(car.Score, 50f, 52f);
-        Assert.True(Steps(50, () => !fuel));
+        Assert.True(Play.Steps(50, () => !fuel));
         Assert.Equal("Fuel Collected!", text.text);
         Assert.Equal(150f, car.Fuel);
         Play.Run(0.02f);
@@ -253,7 +244,7 @@ public class DriveTests
         car.DifficultyIncreaseSpeed = 0f;
         StreetManager manager = Play.Find<StreetManager>();
         Object.Instantiate(manager.Street1Cross, new Vector3(0f, 0f, 300f), Quaternion.identity);
-        Assert.True(Steps(200, () => GameObject.FindGameObjectsWithTag("Car").Length > 0));
+        Assert.True(Play.Steps(200, () => GameObject.FindGameObjectsWithTag("Car").Length > 0));
         Assert.True(Play.Find<Street>().isOnLevel);
         GameObject[] first = GameObject.FindGameObjectsWithTag("Car");
         Assert.Equal(2, first.Length);
@@ -277,7 +268,7 @@ public class DriveTests
         Assert.False(stray);
 
         GameObject hitter = Object.Instantiate(redCar, car.transform.position + new Vector3(2f, 0f, 6f), Quaternion.identity);
-        Assert.True(Steps(50, () => car.StopMoving));
+        Assert.True(Play.Steps(50, () => car.StopMoving));
         Assert.False(hitter.GetComponent<CarsPassing>().isMoving);
     }
 }

@@ -25,6 +25,16 @@ public static class Play
         Host.Run(seconds);
     }
 
+    // Steps frame by frame until done, for at most the given number of frames.
+    public static bool Steps(int frames, System.Func<bool> done)
+    {
+        for (int i = 0; i < frames && !done(); i++)
+        {
+            Run(0.02f);
+        }
+        return done();
+    }
+
     public static GameObject Object(string name)
     {
         foreach (Transform found in Host.Live<Transform>())

@@ -158,10 +158,7 @@ public class WalkTests
         Play.Run(4f);
         Assert.Equal(Color.red, fill.color);
 
-        for (int i = 0; i < 500 && Play.Count("Starving") == 0; i++)
-        {
-            Play.Run(0.02f);
-        }
+        Assert.True(Play.Steps(500, () => Play.Count("Starving") == 1));
         Assert.True(hunger.Hunger < 1f);
         Assert.True(hunger.CanvasAnim.bools["Starve"]);
         Play.Find<MushroomTrip>().StartTrip();
