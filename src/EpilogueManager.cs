@@ -36,7 +36,7 @@ public class EpilogueManager : MonoBehaviour
         {
             Destroy(gameObject);
         }
-        if (Input.GetKeyDown(KeyCode.Space)) 
+        if (Input.GetKeyDown(KeyCode.Space) && SceneManager.GetActiveScene().buildIndex != 5) 
         {
             SwitchScene();
         }
@@ -51,6 +51,7 @@ public class EpilogueManager : MonoBehaviour
 
     void SwitchScene()
     {
+        CancelInvoke();
         SceneManager.LoadScene(5);
         
     }

@@ -36,7 +36,10 @@ public class EndingTests
         Assert.False(ringing.isPlaying);
         Play.Run(1f, KeyCode.Space);
         Assert.Equal(5, Host.ActiveScene);
+        Play.Run(27f);
+        Play.Run(0.1f, KeyCode.Space);
         Assert.Equal(1, Play.Count("Scene 5 loaded"));
+        Assert.DoesNotContain("Animator Canvas: trigger BlackPanelFade", Play.Log);
     }
 
     [Fact]

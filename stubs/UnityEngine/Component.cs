@@ -28,6 +28,11 @@ namespace UnityEngine
         {
             Host.InvokeLater(this, methodName, time);
         }
+
+        public void CancelInvoke()
+        {
+            Host.CancelInvokes(this);
+        }
     }
 
     public enum Space

@@ -309,6 +309,11 @@ namespace UnityEngine
             invokes.Add(new Due { frame = FramesAfter(time), behaviour = behaviour, method = method });
         }
 
+        internal static void CancelInvokes(MonoBehaviour behaviour)
+        {
+            invokes.RemoveAll(entry => ReferenceEquals(entry.behaviour, behaviour));
+        }
+
         // A destroyed behaviour's pending Invokes are dropped.
         static void RunInvokes()
         {
