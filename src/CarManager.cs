@@ -45,7 +45,7 @@ public class CarManager : MonoBehaviour
     private bool HasCrashed;
     private bool hasJumped;
     public Grind CarGrind = Grind.None;
-    private Vector3 Velocity = new Vector3(0.0f ,0.0f ,0.0f);
+    private Vector3 Velocity = Vector3.zero;
 
     public enum Grind
         {

@@ -52,10 +52,8 @@ public class CarSpawner : MonoBehaviour
             {
                 SpawnTimer = 0;
                 //spawn a random colored car
-                int Random = UnityEngine.Random.Range(1, 4);
-
                 // The integer Range excludes its upper bound, so the pick is 1, 2 or 3.
-                switch (Random)
+                switch (Random.Range(1, 4))
                 {
                     case 1:
                         tempTrans.rotation = new Quaternion(0, 90, 0, 0);
