@@ -77,7 +77,7 @@ public class ObstacleManager : MonoBehaviour
         }
     }
 
-    void Spawn(GameObject Object)
+    void Spawn(GameObject prefab)
     {
         float x1 = Random.Range(Player.GetComponent<CarManager>().BorderLeft, Player.GetComponent<CarManager>().BorderRight);
         float y1 = 6.0f;
@@ -85,6 +85,6 @@ public class ObstacleManager : MonoBehaviour
         // side of its centre, dropped from a height of 6.
         float z1 = Random.Range(gameObject.transform.position.z - StreetLength / 2, gameObject.transform.position.z + StreetLength / 2);
 
-        Instantiate(Object, new Vector3(x1, y1, z1), Object.transform.rotation);
+        Instantiate(prefab, new Vector3(x1, y1, z1), prefab.transform.rotation);
     }
 }
